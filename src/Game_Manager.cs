@@ -1,4 +1,5 @@
 using UnityEngine;
+using GameEnumData;
 
 public class Game_Manager : MonoBehaviour
 {
@@ -21,7 +22,7 @@ public class Game_Manager : MonoBehaviour
     void Start()
     {
         LevelMake();
-        state = GameState.Play;
+        state = GameState.Start;
         cam = Camera.main;
     }
 
@@ -69,7 +70,7 @@ public class Game_Manager : MonoBehaviour
     {
         // This runs every physics step while the player sits in the End trigger. The state check
         // lets the win effect fire only once, at the first step with speed exactly 0.
-        if (PlayerMove.Instant.Speed == 0 && state == GameState.Play)
+        if (PlayerMove.Instant.Speed == 0 && state == GameState.Start)
         {
             state = GameState.End;
             UGUICountroll.Instant.WinEffect();
@@ -82,7 +83,7 @@ public class Game_Manager : MonoBehaviour
     public void GameOverDeath(string lab)
     {
         // Only the first ending counts. A fall after a win, or a second fall, is ignored.
-        if (state == GameState.Play)
+        if (state == GameState.Start)
         {
             state = GameState.End;
             UGUICountroll.Instant.GameOver(false,lab);

@@ -51,6 +51,10 @@ public class PlayerMove : MonoBehaviour
     // 載入能力參數
     private void LoadAbility()
     {
+        // The upgrades bought in the menu, at the player's levels.
+        MaxSpeed = AbilityConfigure.Instance.Speed[PlayManager.Instance.PlayerSpeedLevel];
+        Acceleration = AbilityConfigure.Instance.Accele[PlayManager.Instance.PlayerAcceleLevel];
+        Brake = AbilityConfigure.Instance.Brake[PlayManager.Instance.PlayerBrakeLevel];
         // Launches the car at the hard cap of 1.2 times MaxSpeed and keeps its vertical velocity.
         GetComponent<Rigidbody>().velocity = new Vector3(MaxSpeed / 150f * 1.2f, GetComponent<Rigidbody>().velocity.y, 0f);
         // Base values are kept so that SpeedChange multipliers apply to the originals and never

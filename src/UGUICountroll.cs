@@ -111,15 +111,15 @@ public class UGUICountroll : MonoBehaviour
 	{
 		if(Game_Manager.Instant.state == GameEnumData.GameState.Start)
 		{
-			// This branch repeats every frame while state stays Start, so once time is up GameOver
-			// is called again each frame.
+			// Time up ends the round through Game_Manager, so the state leaves Start and this
+			// branch stops.
 			t += Time.deltaTime;
 			if(Limited_Time - t > 0)
 				MeterText.text = m_TimeText (Limited_Time - t);
 			else
 			{
 				MeterText.text = m_TimeText (0f);
-				GameOver (false, "Time up !");
+				Game_Manager.Instant.GameOverDeath ("Time up !");
 			}
 
 		}
