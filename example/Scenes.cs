@@ -8,13 +8,11 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    public const string Demo = "Demo";
-
     public static void Register()
     {
         Engine.RegisterScene("MainScene", MainScene);
         Engine.RegisterScene("PlayScene", PlayScene);
-        Engine.RegisterScene(Demo, DemoScene);
+        Engine.RegisterScene("Demo", DemoScene);
     }
 
     // Objects wake in the order they are made: MainInfo first, since PlayManager.Awake fills the
