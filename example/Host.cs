@@ -90,7 +90,7 @@ public static class Host
     static string Click(string button, string argument)
     {
         string[] names = button.Split('.');
-        Component target = All<Component>().FirstOrDefault(c => c.GetType().Name == names[0]);
+        Component target = Engine.Live<Component>().FirstOrDefault(c => c.GetType().Name == names[0]);
         MethodInfo method = names.Length == 2 ? target?.GetType().GetMethod(names[1], BindingFlags.Instance | BindingFlags.Public) : null;
         if (method == null)
         {
@@ -104,11 +104,6 @@ public static class Host
         return "";
     }
 
-    static IEnumerable<T> All<T>() where T : Component
-    {
-        return Engine.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Component>()).OfType<T>();
-    }
-
     /// <summary>
     /// What a player sees: the active labels and images (grouped by the object that holds them),
     /// the car, the camera, the sounds and particles playing, the animations running, and in the
@@ -119,7 +114,7 @@ public static class Host
         StringBuilder screen = new StringBuilder();
         screen.AppendLine(string.Format(CultureInfo.InvariantCulture, "--- {0}, {1:F2} s ---", Engine.sceneName, Time.time));
         List<(string, string)> shown = new List<(string, string)>();
-        foreach (Component ui in All<Component>())
+        foreach (Component ui in Engine.Live<Component>())
         {
             string holder = ui.transform.parent is null ? "" : Path(ui.transform.parent) + ": ";
             if (ui is Text text && text.text != "")
@@ -152,23 +147,23 @@ public static class Host
         {
             screen.AppendLine(string.Format(CultureInfo.InvariantCulture, "camera: field of view {0:F1}", Camera.main.fieldOfView));
         }
-        foreach (AudioSource sound in All<AudioSource>().Where(s => s.isPlaying))
+        foreach (AudioSource sound in Engine.Live<AudioSource>().Where(s => s.isPlaying))
         {
             screen.AppendLine("sound: " + sound.gameObject.name + " plays " + sound.clip?.name);
         }
-        foreach (ParticleSystem particles in All<ParticleSystem>().Where(p => p.isPlaying))
+        foreach (ParticleSystem particles in Engine.Live<ParticleSystem>().Where(p => p.isPlaying))
         {
             screen.AppendLine(string.Format(CultureInfo.InvariantCulture, "particles: {0}, {1:F0} a second", particles.gameObject.name, particles.emission.rateOverTime));
         }
-        foreach (UIController animation in All<UIController>().Where(a => a.isPlaying))
+        foreach (UIController animation in Engine.Live<UIController>().Where(a => a.isPlaying))
         {
             screen.AppendLine("animation: " + animation.gameObject.name + " playing");
         }
-        foreach (HighlightNearestFace demo in All<HighlightNearestFace>())
+        foreach (HighlightNearestFace demo in Engine.Live<HighlightNearestFace>())
         {
             screen.AppendLine("target at " + demo.transform.position);
         }
-        foreach (pb_Object plane in All<pb_Object>())
+        foreach (pb_Object plane in Engine.Live<pb_Object>())
         {
             Color[] colors = plane.GetComponent<MeshFilter>().mesh.colors;
             int[] blue = Enumerable.Range(0, plane.faces.Length).Where(i => colors[plane.faces[i].distinctIndices[0]].Equals(Color.blue)).ToArray();

@@ -16,8 +16,8 @@ public class DemoTests
     public void TheFaceNearestTheTargetIsTheOneBlueFace()
     {
         Game.Start("", "Demo");
-        pb_Object plane = Engine.objects.Select(go => go.GetComponent<pb_Object>()).Single(pb => pb != null);
-        Transform target = Engine.objects.Single(go => go.GetComponent<HighlightNearestFace>() != null).transform;
+        pb_Object plane = Engine.Live<pb_Object>().Single();
+        Transform target = Engine.Live<HighlightNearestFace>().Single().transform;
         Assert.Equal(625, plane.faces.Length);
 
         pb_Face before = Blue(plane).Single();

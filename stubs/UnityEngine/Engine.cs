@@ -241,7 +241,7 @@ namespace UnityEngine
         /// <summary>
         /// The components of the active objects, as they stand now.
         /// </summary>
-        internal static List<T> Live<T>() where T : Component
+        public static List<T> Live<T>() where T : Component
         {
             List<T> found = new List<T>();
             foreach (GameObject go in objects)

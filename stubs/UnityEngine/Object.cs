@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): objects, game objects, components and the transform
 // hierarchy. Only the members that the game's scripts call, and what the host needs to build scenes.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -113,11 +112,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public T[] GetComponents<T>() where T : Component
-        {
-            return components.OfType<T>().ToArray();
         }
 
         public static GameObject FindGameObjectWithTag(string tag)
