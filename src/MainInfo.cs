@@ -170,8 +170,8 @@ public class MainInfo : MonoBehaviour
                 // Coins are deducted before the label refresh so its colour reflects the new
                 // balance.
                 PlayManager.Instance.AddCoins(-1000);
-                BuyCarTextUpdate();
                 UnlockCar(result);
+                BuyCarTextUpdate();
             }
             else
             {

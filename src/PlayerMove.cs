@@ -219,7 +219,7 @@ public class PlayerMove : MonoBehaviour
 
         #region Click
         // A press over any UI element skips both mouse and touch handling for this frame.
-        if(EventSystem.current.IsPointerOverGameObject())
+        if(EventSystem.current.IsPointerOverGameObject() || (Input.touchCount > 0 && EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)))
         {
             return;
         }
@@ -251,7 +251,8 @@ public class PlayerMove : MonoBehaviour
         #endregion
 
         #region Touch
-        if(Input.touchCount > 0)
+        // Where touches also drive the mouse, the mouse branches above have handled this touch.
+        else if(Input.touchCount > 0)
         {
             m_t = 0f;
             if(Addition)

@@ -1,6 +1,7 @@
 using System.Text.RegularExpressions;
 using GameEnumData;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 public class PlayTests
@@ -39,6 +40,18 @@ public class PlayTests
         Assert.DoesNotContain("BrakeParticle", released);
         Assert.DoesNotContain("sound: CarSound", released);
         Assert.Contains("tilt 0 deg", Game.Do("wait 2"));
+    }
+
+    [Fact]
+    public void TouchOnTheUIDoesNotBrake()
+    {
+        Game.Play();
+        Game.Do("wait 2");
+
+        EventSystem.current.pointersOverUI.Add(0);
+        string held = Host.Execute("touch 0.3");
+        Assert.Contains("Speed \"SPEED:240mph\"", held);
+        Assert.DoesNotContain("BrakeParticle", held);
     }
 
     [Fact]

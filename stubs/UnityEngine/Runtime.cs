@@ -71,6 +71,7 @@ namespace UnityEngine
 
     public struct Touch
     {
+        public int fingerId;
         public TouchPhase phase;
     }
 

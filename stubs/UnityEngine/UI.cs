@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine's UnityEngine.UI, UnityEngine.SceneManagement and
 // UnityEngine.EventSystems: the members that the game's scripts call.
+using System.Collections.Generic;
+
 namespace UnityEngine.UI
 {
     public class Text : Component
@@ -40,11 +42,19 @@ namespace UnityEngine.EventSystems
         public static EventSystem current { get; set; }
 
         /// <summary>
-        /// The host's holds and touches land on the game view; its UI clicks go to the buttons.
+        /// The pointers over a UI element: -1 is the mouse, others are finger ids. The host's holds
+        /// and touches land on the game view, and its UI clicks go to the buttons, so it adds none.
         /// </summary>
+        public readonly HashSet<int> pointersOverUI = new HashSet<int>();
+
         public bool IsPointerOverGameObject()
         {
-            return false;
+            return IsPointerOverGameObject(-1);
+        }
+
+        public bool IsPointerOverGameObject(int pointerId)
+        {
+            return pointersOverUI.Contains(pointerId);
         }
     }
 }
