@@ -143,16 +143,14 @@ public class MainInfo : MonoBehaviour
     /// </summary>
     private bool HaveAll()
     {
-        bool b = false;
         for (int i = 0; i < 18; i++)
         {
             if (HasCar[i] == 0)
             {
-                b = true;
-                return b;
+                return true;
             }
         }
-        return b;
+        return false;
     }
     public void BuyCar()
     {
