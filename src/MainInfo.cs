@@ -141,7 +141,7 @@ public class MainInfo : MonoBehaviour
     /// <summary>
     /// Returns true while at least one of the 18 cars is still unowned.
     /// </summary>
-    private bool HaveAll()
+    private bool HasCarToBuy()
     {
         for (int i = 0; i < 18; i++)
         {
@@ -154,13 +154,13 @@ public class MainInfo : MonoBehaviour
     }
     public void BuyCar()
     {
-        if (HaveAll())
+        if (HasCarToBuy())
         {
             if (PlayManager.Instance.HasCoins(1000))
             {
                 int result;
-                // The random retry loop always ends because HaveAll guaranteed an unowned slot. As
-                // fewer slots remain free, it takes more draws on average; with 1 left, about 18.
+                // The random retry loop always ends because HasCarToBuy guaranteed an unowned slot.
+                // As fewer slots remain free, it takes more draws on average; with 1 left, about 18.
                 do
                 {
                     result = Random.Range(0, 18);
@@ -186,7 +186,7 @@ public class MainInfo : MonoBehaviour
 
     private void BuyCarTextUpdate()
     {
-        if (HaveAll())
+        if (HasCarToBuy())
         {
             BuyText.text = "1000";
             if (PlayManager.Instance.HasCoins(1000))

@@ -84,7 +84,7 @@ public class PlayerMove : MonoBehaviour
 
     void Update()
     {
-        AddSpeed();
+        BrakeInput();
         SpeedCount();
     }
 
@@ -214,7 +214,7 @@ public class PlayerMove : MonoBehaviour
     }
 
     // 輸入事件
-	private void AddSpeed()
+	private void BrakeInput()
 	{
 
         #region Click
