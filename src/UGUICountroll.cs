@@ -90,20 +90,20 @@ public class UGUICountroll : MonoBehaviour
 	// 格式化時間文字
 	private string m_TimeText(float time)
 	{
-		float hour = 0;
+		float tenMinutes = 0;
 		float minute = 0;
 		float decade = 0;
 		float single = 0;
-		// Digits: hour counts 600 s blocks, minute the remaining whole minutes, decade tens of
+		// Digits: tenMinutes counts 600 s blocks, minute the remaining whole minutes, decade tens of
 		// seconds and single seconds to hundredths. For example, 75.5 gives "01:15.5" and 605
 		// gives "10:05". Seconds have no padding or fixed decimals.
 		float m_time = Mathf.Floor(time * 100f) / 100f;
-		hour = Mathf.Floor(m_time / 600f);
-		minute = Mathf.Floor((m_time - (600f * hour))/ 60f);
-		decade = Mathf.Floor((m_time - (600f * hour) - (60f * minute))/ 10f);
-		single = m_time - (600f * hour) - (60f * minute) - (10f * decade);
+		tenMinutes = Mathf.Floor(m_time / 600f);
+		minute = Mathf.Floor((m_time - (600f * tenMinutes))/ 60f);
+		decade = Mathf.Floor((m_time - (600f * tenMinutes) - (60f * minute))/ 10f);
+		single = m_time - (600f * tenMinutes) - (60f * minute) - (10f * decade);
 		single = Mathf.Floor(single * 100f) / 100f;
-		return (hour.ToString () + minute.ToString () + ":" + decade.ToString() + single.ToString());
+		return (tenMinutes.ToString () + minute.ToString () + ":" + decade.ToString() + single.ToString());
 	}
 
 	// 當前時間計算
