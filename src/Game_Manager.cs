@@ -3,7 +3,7 @@ using GameEnumData;
 
 public class Game_Manager : MonoBehaviour
 {
-    public static Game_Manager Instant;
+    public static Game_Manager Instance;
     public Camera cam;
     float t = 0f;
     float m_t = 0f;
@@ -14,8 +14,8 @@ public class Game_Manager : MonoBehaviour
 
     private void Awake()
     {
-        // The last Game_Manager to wake becomes Instant.
-        Instant = this.gameObject.GetComponent<Game_Manager>();
+        // The last Game_Manager to wake becomes Instance.
+        Instance = this.gameObject.GetComponent<Game_Manager>();
     }
 
     // Use this for initialization
@@ -70,11 +70,11 @@ public class Game_Manager : MonoBehaviour
     {
         // This runs every physics step while the player sits in the End trigger. The state check
         // lets the win effect fire only once, at the first step with speed exactly 0.
-        if (PlayerMove.Instant.Speed == 0 && state == GameState.Start)
+        if (PlayerMove.Instance.Speed == 0 && state == GameState.Start)
         {
             state = GameState.End;
-            UGUICountroll.Instant.WinEffect();
-            SoundManager.Instant.Play(false);
+            UGUICountroll.Instance.WinEffect();
+            SoundManager.Instance.Play(false);
             cam.fieldOfView -= Time.deltaTime;
         }
 
@@ -86,8 +86,8 @@ public class Game_Manager : MonoBehaviour
         if (state == GameState.Start)
         {
             state = GameState.End;
-            UGUICountroll.Instant.GameOver(false,lab);
-            SoundManager.Instant.Play(false);
+            UGUICountroll.Instance.GameOver(false,lab);
+            SoundManager.Instance.Play(false);
         }
     }
 

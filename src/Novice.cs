@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class Novice : MonoBehaviour
 {
-    public static Novice Instant;
+    public static Novice Instance;
     public GameObject Novice_Panel;
     public GameObject Novice_Anim;
 
     private void Awake()
     {
-        Instant = this.gameObject.GetComponent<Novice>();
+        Instance = this.gameObject.GetComponent<Novice>();
     }
 
     // Use this for initialization

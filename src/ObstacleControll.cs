@@ -241,7 +241,7 @@ public class ObstacleControll : MonoBehaviour
         if (collision.gameObject.tag == "Player")
         {
             // The value is passed every physics step while the player touches the obstacle.
-            PlayerMove.Instant.Carrier(CarrierSpeed);
+            PlayerMove.Instance.Carrier(CarrierSpeed);
         }
     }
 }

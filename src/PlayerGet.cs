@@ -22,15 +22,15 @@ public class PlayerGet : MonoBehaviour
     {
         if (other.tag == "End")
         {
-            Game_Manager.Instant.GameOverCheck();
+            Game_Manager.Instance.GameOverCheck();
         }
         else if (other.tag == "Deathzone")
         {
-            Game_Manager.Instant.GameOverDeath("Brake earlier to aviod fall down !");
+            Game_Manager.Instance.GameOverDeath("Brake earlier to aviod fall down !");
         }
         if (other.tag == "Novice")
         {
-            Novice.Instant.Novice_ON();
+            Novice.Instance.Novice_ON();
         }
     }
 
@@ -39,11 +39,11 @@ public class PlayerGet : MonoBehaviour
         if (collision.gameObject.tag == "Uphill")
         {
             // Entering an Uphill or a Downhill collider applies the same SpeedChange arguments.
-            PlayerMove.Instant.SpeedChange(1f, 1f);
+            PlayerMove.Instance.SpeedChange(1f, 1f);
         }
         else if (collision.gameObject.tag == "Downhill")
         {
-            PlayerMove.Instant.SpeedChange(1f, 1f);
+            PlayerMove.Instance.SpeedChange(1f, 1f);
         }
     }
 
@@ -51,18 +51,18 @@ public class PlayerGet : MonoBehaviour
     {
         if (collision.gameObject.tag == "Uphill")
         {
-            PlayerMove.Instant.SpeedRestore();
+            PlayerMove.Instance.SpeedRestore();
         }
         else if (collision.gameObject.tag == "Downhill")
         {
-            PlayerMove.Instant.SpeedRestore();
+            PlayerMove.Instance.SpeedRestore();
         }
 
         // Leaving any collider clears HasCollide. If the player is still touching another one, the
         // next OnCollisionStay sets it again.
-        if (PlayerMove.Instant.HasCollide)
+        if (PlayerMove.Instance.HasCollide)
         {
-            PlayerMove.Instant.HasCollide = false;
+            PlayerMove.Instance.HasCollide = false;
         }
     }
 
@@ -71,16 +71,16 @@ public class PlayerGet : MonoBehaviour
         if (collision.gameObject.tag == "Uphill")
         {
             // This is applied every physics step while the player stays on a slope.
-            PlayerMove.Instant.GravityOffset();
+            PlayerMove.Instance.GravityOffset();
         }
         else if (collision.gameObject.tag == "Downhill")
         {
-            PlayerMove.Instant.GravityOffset();
+            PlayerMove.Instance.GravityOffset();
         }
 
-        if (PlayerMove.Instant.HasCollide == false)
+        if (PlayerMove.Instance.HasCollide == false)
         {
-            PlayerMove.Instant.HasCollide = true;
+            PlayerMove.Instance.HasCollide = true;
         }
     }
 

@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class PlayerMove : MonoBehaviour
 {
-    public static PlayerMove Instant;
+    public static PlayerMove Instance;
 
     [SerializeField]
     private float MaxSpeed;
@@ -39,7 +39,7 @@ public class PlayerMove : MonoBehaviour
 
 	private void Awake()
 	{
-        Instant = gameObject.GetComponent<PlayerMove>();
+        Instance = gameObject.GetComponent<PlayerMove>();
 	}
 	// Use this for initialization
 	void Start () 
@@ -108,7 +108,7 @@ public class PlayerMove : MonoBehaviour
     // 加速
     private void SpeedAdd()
     {
-        if(Game_Manager.Instant.state == GameEnumData.GameState.Start)
+        if(Game_Manager.Instance.state == GameEnumData.GameState.Start)
         {
             if(GetComponent<Rigidbody>().velocity.x < MaxSpeed / 150f)
             {
@@ -138,7 +138,7 @@ public class PlayerMove : MonoBehaviour
     // 減速
     private void SpeedDecay()
     {
-        if(Game_Manager.Instant.state == GameEnumData.GameState.Start)
+        if(Game_Manager.Instance.state == GameEnumData.GameState.Start)
         {
             if(GetComponent<Rigidbody>().velocity.x > 0)
             {
@@ -197,10 +197,10 @@ public class PlayerMove : MonoBehaviour
             }
             var m_emission = BrakeParticle.emission;
             // For example, Speed 300 gives 55 particles per second.
-            m_emission.rateOverTime = (Instant.Speed / 6f + 5f);
-            if(Game_Manager.Instant.state == GameEnumData.GameState.Start)
+            m_emission.rateOverTime = (Instance.Speed / 6f + 5f);
+            if(Game_Manager.Instance.state == GameEnumData.GameState.Start)
             {
-                SoundManager.Instant.Play(true);
+                SoundManager.Instance.Play(true);
             }
         }
     }
@@ -242,7 +242,7 @@ public class PlayerMove : MonoBehaviour
         } else if(Input.GetMouseButtonUp(0))
         {
             BrakeRestore();  
-            SoundManager.Instant.Play(false);         
+            SoundManager.Instance.Play(false);         
             if(BrakeParticle.isPlaying)
             {
                 BrakeParticle.Stop();
@@ -271,7 +271,7 @@ public class PlayerMove : MonoBehaviour
             if(Input.GetTouch(0).phase == TouchPhase.Ended)
             {
                 BrakeRestore();
-                SoundManager.Instant.Play(false);            
+                SoundManager.Instance.Play(false);            
                 if(BrakeParticle.isPlaying)
                 {
                     BrakeParticle.Stop();

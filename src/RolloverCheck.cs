@@ -19,6 +19,6 @@ public class RolloverCheck : MonoBehaviour
     private void OnTriggerStay(Collider other) 
     {
         if(other.tag == "Road" || other.tag == "Uphill" || other.tag == "Downhill")
-            Game_Manager.Instant.GameOverDeath("Decelerat avoid turn over !");
+            Game_Manager.Instance.GameOverDeath("Decelerat avoid turn over !");
     }
 }

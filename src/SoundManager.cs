@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SoundManager : MonoBehaviour
 {
-	public static SoundManager Instant;
+	public static SoundManager Instance;
 
 	[SerializeField]
 	private AudioSource AS;
@@ -15,7 +15,7 @@ public class SoundManager : MonoBehaviour
 
 	private void Awake()
 	{
-		Instant = gameObject.GetComponent<SoundManager> ();
+		Instance = gameObject.GetComponent<SoundManager> ();
 	}
 
 	// Use this for initialization

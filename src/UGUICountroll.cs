@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 
 public class UGUICountroll : MonoBehaviour 
 {
-	public static UGUICountroll Instant;
+	public static UGUICountroll Instance;
 
     #region Tool Assembly
 	[Header("UIAssembly")]
@@ -72,7 +72,7 @@ public class UGUICountroll : MonoBehaviour
 
 	void Awake()
 	{
-		Instant = gameObject.GetComponent<UGUICountroll>();
+		Instance = gameObject.GetComponent<UGUICountroll>();
 	}
 
 	void Start()
@@ -109,7 +109,7 @@ public class UGUICountroll : MonoBehaviour
 	// 當前時間計算
 	private void TimeTextUpdate()
 	{
-		if(Game_Manager.Instant.state == GameEnumData.GameState.Start)
+		if(Game_Manager.Instance.state == GameEnumData.GameState.Start)
 		{
 			// Time up ends the round through Game_Manager, so the state leaves Start and this
 			// branch stops.
@@ -119,7 +119,7 @@ public class UGUICountroll : MonoBehaviour
 			else
 			{
 				MeterText.text = m_TimeText (0f);
-				Game_Manager.Instant.GameOverDeath ("Time up !");
+				Game_Manager.Instance.GameOverDeath ("Time up !");
 			}
 
 		}
@@ -156,8 +156,8 @@ public class UGUICountroll : MonoBehaviour
 	void SpeedTextUpdate()
 	{
 		// A negative speed is shown as 0.
-		if(PlayerMove.Instant.Speed > 0)
-			SpeedText.text = "SPEED:" + PlayerMove.Instant.Speed.ToString () + "mph";
+		if(PlayerMove.Instance.Speed > 0)
+			SpeedText.text = "SPEED:" + PlayerMove.Instance.Speed.ToString () + "mph";
 		else
 			SpeedText.text = "SPEED:0mph";
 	}
@@ -185,7 +185,7 @@ public class UGUICountroll : MonoBehaviour
 		if(WinParticle != null)
 			WinParticle.Play ();//慶祝煙火
 		EndStart = true;
-		SoundManager.Instant.win ();//贏得聲效
+		SoundManager.Instance.win ();//贏得聲效
 	}
 
     // 終點的緩衝計時器
@@ -207,7 +207,7 @@ public class UGUICountroll : MonoBehaviour
     // 遊戲結束（帶入是否完結字樣,判斷是否成功,可顯示文字）
 	public void GameOver(bool value, string lab)
 	{
-		Novice.Instant.Novice_Off ();//關閉小手提示
+		Novice.Instance.Novice_Off ();//關閉小手提示
 		StartTimer = false;
 		if(value)//贏
 		{
@@ -230,7 +230,7 @@ public class UGUICountroll : MonoBehaviour
 
 			BestMeterText.text = "BEST SCORE: " + m_TimeText (Best_t);
 			EndTimeText.text = "SCORE: " + m_TimeText (t);
-			EndSpeedText.text = "BEST SPEED:  " + PlayerMove.Instant.BestSpeed.ToString ();
+			EndSpeedText.text = "BEST SPEED:  " + PlayerMove.Instance.BestSpeed.ToString ();
 			EndRewardText.text = "X  " + RewardCount (t);
 
 			EndTipText.text = lab;
@@ -246,13 +246,13 @@ public class UGUICountroll : MonoBehaviour
 			BestMeterText.text = "BEST SCORE: " + m_TimeText (Best_t);
 
 			EndTimeText.text = "SCORE: NOT FINISHED";
-			EndSpeedText.text = "BEST SPEED:  " + PlayerMove.Instant.BestSpeed.ToString ();
+			EndSpeedText.text = "BEST SPEED:  " + PlayerMove.Instance.BestSpeed.ToString ();
 			EndRewardText.text = "X  " + FailCount (t);
 
 			EndTipText.text = lab;
 		}
         //播放結束音效
-		SoundManager.Instant.GameOverPlay (value);
+		SoundManager.Instance.GameOverPlay (value);
 	}
     // 回到主畫面
 	public void Home()

@@ -17,9 +17,9 @@ public class PlayTests
         Game.Play("HaveCar0=1\nBestLevel=3");
 
         Transform level = GameObject.FindGameObjectWithTag("Road").transform.parent;
-        Assert.Same(Game_Manager.Instant.transform, level.parent);
+        Assert.Same(Game_Manager.Instance.transform, level.parent);
         Assert.Equal(new Vector3(0f, 0.8f, 0.5f), level.localPosition);
-        Assert.Equal(GameState.Start, Game_Manager.Instant.state);
+        Assert.Equal(GameState.Start, Game_Manager.Instance.state);
     }
 
     [Fact]
@@ -123,7 +123,7 @@ public class PlayTests
         for (int frame = 0; frame < 360; frame++)
         {
             Engine.Frame();
-            Assert.True(PlayerMove.Instant.HasCollide);
+            Assert.True(PlayerMove.Instance.HasCollide);
         }
         Assert.InRange(Game.Car().transform.position.x, 14f, 16f);
         Assert.Contains("Speed \"SPEED:240mph\"", Host.Screen());
@@ -135,7 +135,7 @@ public class PlayTests
         Game.Play();
         Transform train = GameObject.FindGameObjectWithTag("Train").transform;
         // The round over, the car neither thrusts nor brakes: it stands where it is put.
-        Game_Manager.Instant.state = GameState.End;
+        Game_Manager.Instance.state = GameState.End;
         Game.Car().transform.position = new Vector3(18f, 1.05f, 0.5f);
         Game.Car().GetComponent<Rigidbody>().velocity = Vector3.zero;
 
@@ -156,7 +156,7 @@ public class PlayTests
         Assert.Contains("animation: Hand playing", Game.Do("wait 1.5"));
 
         Game.Do("wait 2");
-        Game_Manager.Instant.GameOverDeath("Decelerat avoid turn over !");
+        Game_Manager.Instance.GameOverDeath("Decelerat avoid turn over !");
         Assert.DoesNotContain("NovicePanel", Game.Do("wait 0.1"));
     }
 
@@ -171,7 +171,7 @@ public class PlayTests
         Assert.Equal(new Vector3(car.x - 0.77f, car.y + 0.8f, car.z - 0.77f), camera);
         Assert.Equal(60f, Camera.main.fieldOfView);
 
-        Game_Manager.Instant.GameOverDeath("Decelerat avoid turn over !");
+        Game_Manager.Instance.GameOverDeath("Decelerat avoid turn over !");
         Game.Do("wait 1");
         Assert.Equal(60f - 1.6f, Camera.main.fieldOfView, 1);
     }
